@@ -74,7 +74,7 @@ namespace Telvizo.MonitorWare.Console
 		{
 			try
 			{
-				Microsoft.Data.Odbc.OdbcConnection cnn= new Microsoft.Data.Odbc.OdbcConnection(connectionString);
+				System.Data.Odbc.OdbcConnection cnn= new System.Data.Odbc.OdbcConnection(connectionString);
                 cnn.Open();
                 provider=cnn.Driver;
 				// The driver file name identifies the backend. The comparison is a substring match
@@ -129,8 +129,8 @@ namespace Telvizo.MonitorWare.Console
 		private void createAndFillTables(string sql, string fileName)
 		{		
 			bool oleDBmode=false;	
-			Microsoft.Data.Odbc.OdbcConnection connection= new Microsoft.Data.Odbc.OdbcConnection(connectionString);
-            Microsoft.Data.Odbc.OdbcCommand cmd = new Microsoft.Data.Odbc.OdbcCommand();
+			System.Data.Odbc.OdbcConnection connection= new System.Data.Odbc.OdbcConnection(connectionString);
+            System.Data.Odbc.OdbcCommand cmd = new System.Data.Odbc.OdbcCommand();
 			cmd.CommandType=System.Data.CommandType.Text;
 			// A timeout of zero means wait indefinitely, so long scripts or ALTERs on large tables
 			// are not cut off.
@@ -241,8 +241,8 @@ namespace Telvizo.MonitorWare.Console
 			lblmessage.Refresh();
 			bool returnVal=true;
 			System.Data.DataTable resultDt=null;
-            Microsoft.Data.Odbc.OdbcConnection connection= new Microsoft.Data.Odbc.OdbcConnection(connectionString);
-            Microsoft.Data.Odbc.OdbcCommand cmd = new Microsoft.Data.Odbc.OdbcCommand();
+            System.Data.Odbc.OdbcConnection connection= new System.Data.Odbc.OdbcConnection(connectionString);
+            System.Data.Odbc.OdbcCommand cmd = new System.Data.Odbc.OdbcCommand();
 			cmd.CommandType=System.Data.CommandType.Text;
 			cmd.CommandTimeout=0;
 			cmd.Connection=connection;
@@ -257,7 +257,7 @@ namespace Telvizo.MonitorWare.Console
 			try
 			{
 				connection.Open();
-                Microsoft.Data.Odbc.OdbcDataReader aReader = cmd.ExecuteReader();
+                System.Data.Odbc.OdbcDataReader aReader = cmd.ExecuteReader();
 			    resultDt = aReader.GetSchemaTable();
 			}
 			catch(Exception)
@@ -299,8 +299,8 @@ namespace Telvizo.MonitorWare.Console
 			// rows.
 			sql = "ALTER TABLE systemevents ADD " + fieldName + " " + dataType + " NULL";
 
-            Microsoft.Data.Odbc.OdbcConnection connection = new Microsoft.Data.Odbc.OdbcConnection(connectionString);
-            Microsoft.Data.Odbc.OdbcCommand cmd = new Microsoft.Data.Odbc.OdbcCommand();
+            System.Data.Odbc.OdbcConnection connection = new System.Data.Odbc.OdbcConnection(connectionString);
+            System.Data.Odbc.OdbcCommand cmd = new System.Data.Odbc.OdbcCommand();
 			cmd.CommandType=System.Data.CommandType.Text;
 			cmd.CommandTimeout=0;
 			cmd.Connection=connection;						
@@ -331,8 +331,8 @@ namespace Telvizo.MonitorWare.Console
 
 		public void executeReader(string sql)
 		{
-            Microsoft.Data.Odbc.OdbcConnection connection = new Microsoft.Data.Odbc.OdbcConnection(connectionString);
-            Microsoft.Data.Odbc.OdbcCommand cmd = new Microsoft.Data.Odbc.OdbcCommand();
+            System.Data.Odbc.OdbcConnection connection = new System.Data.Odbc.OdbcConnection(connectionString);
+            System.Data.Odbc.OdbcCommand cmd = new System.Data.Odbc.OdbcCommand();
 			cmd.CommandType=System.Data.CommandType.Text;
 			cmd.CommandTimeout=0;
 			cmd.Connection=connection;		
@@ -526,8 +526,8 @@ namespace Telvizo.MonitorWare.Console
 
 		private void addSchemaVersionToDatabase()
 		{
-            Microsoft.Data.Odbc.OdbcConnection connection= new Microsoft.Data.Odbc.OdbcConnection(connectionString);
-            Microsoft.Data.Odbc.OdbcCommand cmd = new Microsoft.Data.Odbc.OdbcCommand();
+            System.Data.Odbc.OdbcConnection connection= new System.Data.Odbc.OdbcConnection(connectionString);
+            System.Data.Odbc.OdbcCommand cmd = new System.Data.Odbc.OdbcCommand();
 			cmd.CommandType=System.Data.CommandType.Text;
 			cmd.CommandTimeout=0;
 			cmd.Connection=connection;
@@ -538,7 +538,7 @@ namespace Telvizo.MonitorWare.Console
 			connection.Open();
 			try
 			{
-                Microsoft.Data.Odbc.OdbcDataReader aReader = cmd.ExecuteReader();
+                System.Data.Odbc.OdbcDataReader aReader = cmd.ExecuteReader();
 				if(aReader.Read())
 				{
 					// The reader is still open on this connection. Closing the connection releases
