@@ -4,7 +4,7 @@
 # database, and the DSNs EventsMySQL, EventsAccess, EventsSQLServer and EventsMariaDB.
 set -e
 cd "$(dirname "$0")"
-packages="mono-devel xvfb xauth twm mariadb-server odbc-mariadb libsqliteodbc unixodbc unixodbc-dev sqlite3"
+packages="mono-devel xvfb xauth mariadb-server odbc-mariadb libsqliteodbc unixodbc unixodbc-dev sqlite3"
 if ! dpkg -s $packages > /dev/null 2>&1; then
 	apt-get update -qq
 	DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $packages > /dev/null

@@ -1,3 +1,5 @@
+using System;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -18,10 +20,12 @@ namespace DatabaseUpdaterTests
 				user.Select(2, 0);
 				user.Focus();
 				Assert.Equal(user.Text.Length, user.SelectionLength);
+				// Xvfb has no window manager to activate the window, so raise Activated as it would.
+				typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(driver.Form, new object[] { EventArgs.Empty });
+				Assert.True(driver.Find<TextBox>("txtDSN").Focused);
 
 				Assert.Equal(new[] { "Enter some DSN" }, driver.Press("cmdEnter", "  "));
 				Assert.True(driver.Form.Visible);
-				Assert.True(driver.Find<TextBox>("txtDSN").Focused);
 
 				driver.Press("cmdCancel");
 				Assert.False(driver.Form.Visible);
