@@ -59,9 +59,12 @@ namespace DatabaseUpdaterTests
 			return seen;
 		}
 
+		/// <summary>
+		/// Debug.log as it stands: Mono lets no other FileStream open it while the form writes it.
+		/// </summary>
 		public string Log()
 		{
-			using (var reader = new System.IO.StreamReader(new System.IO.FileStream("Debug.log", System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite)))
+			using (var reader = new System.IO.StreamReader(new Mono.Unix.UnixFileInfo("Debug.log").OpenRead()))
 				return reader.ReadToEnd();
 		}
 
@@ -69,8 +72,8 @@ namespace DatabaseUpdaterTests
 		{
 			Form.Close();
 			Form.Dispose();
-			GC.Collect();
-			GC.WaitForPendingFinalizers();
+			// The form never closes Debug.log (one form a run); close it so the next form can open it.
+			((System.IO.StreamWriter)typeof(DatabaseUpdater).GetField("fileWriter", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Form)).Close();
 		}
 	}
 }
