@@ -5,7 +5,7 @@
 set -e
 cd "$(dirname "$0")"
 packages="mono-devel xvfb xauth mariadb-server odbc-mariadb libsqliteodbc unixodbc unixodbc-dev sqlite3"
-if ! dpkg -s $packages > /dev/null 2>&1; then
+if [ "$(dpkg-query -W -f '${db:Status-Abbrev}\n' $packages 2> /dev/null | grep -c ^ii)" != "$(echo $packages | wc -w)" ]; then
 	apt-get update -qq
 	DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $packages > /dev/null
 fi
