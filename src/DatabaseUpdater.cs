@@ -118,9 +118,11 @@ namespace Telvizo.MonitorWare.Console
 			}
 			finally
 			{
-				streamReader.Close();
+				if(streamReader!=null)
+					streamReader.Close();
 				streamReader=null;
-				fileStream.Close();
+				if(fileStream!=null)
+					fileStream.Close();
 				fileStream=null;
 			}
 			return sql;
@@ -138,6 +140,8 @@ namespace Telvizo.MonitorWare.Console
 			cmd.Connection=connection;						
 			cmd.CommandText=sql;
 			connection.Open();
+			IO.FileStream fileStream=null;
+			IO.StreamReader streamReader=null;
 			try
 			{
 				//creates the tables
@@ -145,8 +149,6 @@ namespace Telvizo.MonitorWare.Console
 				connection.Close();		
 
 				//Fills the tables with data
-				IO.FileStream fileStream=null;
-				IO.StreamReader streamReader=null;
 				string fileToBeRead="";        
 				// Only JET and MYSQL script names get a data file here; for MSSQL oleDBmode stays
 				// false, so only the script itself runs and nothing is filled. A script name
@@ -232,6 +234,8 @@ namespace Telvizo.MonitorWare.Console
 			{
 				if(connection.State==System.Data.ConnectionState.Open)
 					connection.Close();		
+				if(streamReader!=null)
+					streamReader.Close();
 			}
 		}
 

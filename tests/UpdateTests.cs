@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Data.Odbc;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -96,6 +98,19 @@ namespace DatabaseUpdaterTests
 			foreach (string table in Tables.Skip(1))
 				Assert.True(int.Parse(Read(dsn, "select count(*) from " + table).Single()) >= 2, table);
 			Assert.Equal(new[] { "1" }, SchemaVersions(dsn));
+			// The data files are closed again: none is still held open by the fill.
+			foreach (string data in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*Data.txt", SearchOption.AllDirectories))
+				new FileStream(data, FileMode.Open, FileAccess.Read, FileShare.None).Close();
+		}
+
+		[Fact]
+		public void UpdateGoesOnPastAScriptThatCannotBeOpened()
+		{
+			Reset("EventsAccess");
+			using (var driver = new FormDriver())
+			using (new FileStream("JET/Users.txt", FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+				Assert.StartsWith("Database has been updated", driver.Press("cmdEnter", "EventsAccess").Last());
+			Assert.Equal(new[] { "1" }, SchemaVersions("EventsAccess"));
 		}
 
 		[Fact]
