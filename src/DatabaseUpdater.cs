@@ -130,7 +130,7 @@ namespace Telvizo.MonitorWare.Console
 
 		private void createAndFillTables(string sql, string fileName)
 		{		
-			bool oleDBmode=false;	
+			bool hasDataFile=false;	
 			System.Data.Odbc.OdbcConnection connection= new System.Data.Odbc.OdbcConnection(connectionString);
             System.Data.Odbc.OdbcCommand cmd = new System.Data.Odbc.OdbcCommand();
 			cmd.CommandType=System.Data.CommandType.Text;
@@ -150,61 +150,61 @@ namespace Telvizo.MonitorWare.Console
 
 				//Fills the tables with data
 				string fileToBeRead="";        
-				// Only JET and MYSQL script names get a data file here; for MSSQL oleDBmode stays
+				// Only JET and MYSQL script names get a data file here; for MSSQL hasDataFile stays
 				// false, so only the script itself runs and nothing is filled. A script name
 				// outside these five also gets no data file.
 				if(provider=="JET"  && fileName.Equals("WebSearch.txt"))
 				{
-					oleDBmode=true;
+					hasDataFile=true;
 					fileToBeRead=System.Environment.CurrentDirectory + @"\JET\WebSearchData.txt";
 				}
 				else if(provider=="JET"  && fileName.Equals("Users.txt"))
 				{
-					oleDBmode=true;
+					hasDataFile=true;
 					fileToBeRead=System.Environment.CurrentDirectory + @"\JET\UsersData.txt";
 				}
                 else if(provider=="JET" && fileName.Equals("InfoUnits.txt"))
 				{
-					oleDBmode=true;
+					hasDataFile=true;
 					fileToBeRead=System.Environment.CurrentDirectory + @"\JET\InfoUnitsData.txt";
 				}											
 				else if(provider=="JET" && fileName.Equals("HelperTZ.txt"))
 				{
-					oleDBmode=true;
+					hasDataFile=true;
 					fileToBeRead=System.Environment.CurrentDirectory + @"\JET\HelperTZData.txt";
 				}
 				else if(provider=="JET" && fileName.Equals("KBCategories.txt"))
 				{
-					oleDBmode=true;
+					hasDataFile=true;
 					fileToBeRead=System.Environment.CurrentDirectory + @"\JET\KBCategoriesData.txt";
 				}
  
 				else if(provider=="MYSQL" && fileName.Equals("WebSearch.txt"))
 				{
-					oleDBmode=true;
+					hasDataFile=true;
 					fileToBeRead=System.Environment.CurrentDirectory + @"\MYSQL\WebSearchData.txt";
 				}
 				else if(provider=="MYSQL" && fileName.Equals("Users.txt"))
 				{
-					oleDBmode=true;
+					hasDataFile=true;
 					fileToBeRead=System.Environment.CurrentDirectory + @"\MYSQL\UsersData.txt";
 				}
 				else if(provider=="MYSQL" && fileName.Equals("InfoUnits.txt"))
 				{
-					oleDBmode=true;
+					hasDataFile=true;
 					fileToBeRead=System.Environment.CurrentDirectory + @"\MYSQL\InfoUnitsData.txt";
 				}											
 				else if(provider=="MYSQL" && fileName.Equals("HelperTZ.txt"))
 				{
-					oleDBmode=true;
+					hasDataFile=true;
 					fileToBeRead=System.Environment.CurrentDirectory + @"\MYSQL\HelperTZData.txt";
 				}
 				else if(provider=="MYSQL" && fileName.Equals("KBCategories.txt"))
 				{
-					oleDBmode=true;
+					hasDataFile=true;
 					fileToBeRead=System.Environment.CurrentDirectory + @"\MYSQL\KBCategoriesData.txt";
 				}
-				if(oleDBmode)
+				if(hasDataFile)
 				{
 					fileStream=new IO.FileStream(fileToBeRead, IO.FileMode.Open, IO.FileAccess.Read);
 					streamReader = new IO.StreamReader(fileStream);							
