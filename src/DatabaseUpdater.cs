@@ -639,19 +639,19 @@ namespace Telvizo.MonitorWare.Console
 					IO.DirectoryInfo directoryInfo=new IO.DirectoryInfo(System.Environment.CurrentDirectory + @"\JET");
 					// GetFiles does not guarantee any order, so scripts must not depend on other
 					// tables having been created first.
-					IO.FileInfo[] fileINfo=directoryInfo.GetFiles("*.txt");
+					IO.FileInfo[] files=directoryInfo.GetFiles("*.txt");
 
 					string fileName="";
 					string sql="";
 					lblmessage.Text="Creating Tables for Microsoft Access database...";
 					lblmessage.Refresh();
-					foreach(IO.FileInfo f in fileINfo)
+					foreach(IO.FileInfo f in files)
 					{
 						fileName=f.Name;
 						// Everything before the first dot is used as the table name. For example,
 						// "HelperTZ.txt" gives "HelperTZ".
-						int id=fileName.IndexOf(".");
-						string tableName=fileName.Substring(0,id);
+						int dotIndex=fileName.IndexOf(".");
+						string tableName=fileName.Substring(0,dotIndex);
 						// Files with "Data" in their name hold rows for an existing script, so
 						// they are skipped here and read later by createAndFillTables. A script
 						// whose own name contains "Data" would also be skipped.
@@ -669,17 +669,17 @@ namespace Telvizo.MonitorWare.Console
 				else if(provider=="MSSQL")
 				{
 					IO.DirectoryInfo directoryInfo=new IO.DirectoryInfo(System.Environment.CurrentDirectory + @"\MSSQL");
-					IO.FileInfo[] fileINfo=directoryInfo.GetFiles("*.txt");
+					IO.FileInfo[] files=directoryInfo.GetFiles("*.txt");
 
 					string fileName="";
 					string sql="";
 					lblmessage.Text="Creating Tables for SQL Server database...";
 					lblmessage.Refresh();
-					foreach(IO.FileInfo f in fileINfo)
+					foreach(IO.FileInfo f in files)
 					{
 						fileName=f.Name;
-						int id=fileName.IndexOf(".");
-						string tableName=fileName.Substring(0,id);
+						int dotIndex=fileName.IndexOf(".");
+						string tableName=fileName.Substring(0,dotIndex);
 						if(fileName.IndexOf("Data")==-1)
 						{
 							lblmessage.Text="Creating and filling table " + tableName;
@@ -694,17 +694,17 @@ namespace Telvizo.MonitorWare.Console
 				else if(provider=="MYSQL")
 				{
 					IO.DirectoryInfo directoryInfo=new IO.DirectoryInfo(System.Environment.CurrentDirectory + @"\MYSQL");
-					IO.FileInfo[] fileINfo=directoryInfo.GetFiles("*.txt");
+					IO.FileInfo[] files=directoryInfo.GetFiles("*.txt");
 
 					string fileName="";
 					string sql="";
 					lblmessage.Text="Creating Tables for MYSQL database...";
 					lblmessage.Refresh();
-					foreach(IO.FileInfo f in fileINfo)
+					foreach(IO.FileInfo f in files)
 					{
 						fileName=f.Name;
-						int id=fileName.IndexOf(".");
-						string tableName=fileName.Substring(0,id);
+						int dotIndex=fileName.IndexOf(".");
+						string tableName=fileName.Substring(0,dotIndex);
 						if(fileName.IndexOf("Data")==-1)
 						{
 							lblmessage.Text="Creating and filling table " + tableName;
