@@ -287,7 +287,7 @@ namespace Telvizo.MonitorWare.Console
 				// whose names differ only in case would make this throw.
 				for(int i=0;i<resultDt.Rows.Count;i++)
 				{
-					string attribName=(resultDt.Rows[i]["ColumnName"]).ToString().ToLower();
+					string attribName=resultDt.Rows[i]["ColumnName"].ToString().ToLower();
 					presentFields.Add(attribName,attribName);
 				}
 				return true;
